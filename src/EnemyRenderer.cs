@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EnemyRenderer : MonoBehaviour {
+
+	public KTEnemy parent;
+	
+	private void OnBecameInvisible() {
+		parent.Remove();
+	}
+}
