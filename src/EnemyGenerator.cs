@@ -354,7 +354,7 @@ public class EnemyGenerator : MonoBehaviour {
 		if(Controller.GetGameType() != Constants.GameType.kGameTypeBattles) {
 			int delay = 10;
 			
-			if(Controller.GetGameType() == Constants.GameType.kGameTypeRegular) {
+			if(Controller.GetGameType() == Constants.GameType.kGameTypeNormal) {
 				GenerateAllEnemies();
 				PlaceEnemies(true);
 			}

@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour {
 	
 	public GameObject joystick;
 	
-	public RadarSystem radarSystem;
+	public RadarTarget radarSystem;
 	
 	public GunHanddle gunHandle;
 	

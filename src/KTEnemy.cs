@@ -147,13 +147,13 @@ public class KTEnemy : MonoBehaviour
 
 	void StopLooking ()
 	{
-		playerTransform.GetComponent<KTPlayer> ().StopLookAt (this.gameObject.GetComponent<Enemy> ());
+		playerTransform.GetComponent<KTPlayer> ().StopLookAt (this.gameObject.GetComponent<KTEnemy> ());
 	}
 
 	void CheckForPlayerRotation ()
 	{
 		KTPlayer player = playerTransform.GetComponent<KTPlayer> ();
-		shouldStopLooking = player.MakeLookAt (this.gameObject.GetComponent<Enemy> ());
+		shouldStopLooking = player.MakeLookAt (this.gameObject.GetComponent<KTEnemy> ());
 	}
 
 	void DecreasePlayerHealth ()
@@ -187,7 +187,7 @@ public class KTEnemy : MonoBehaviour
 				lineCastEnd.position, out hit);
 
 		if (hitSomething) {
-			if (hit.transform.CompareTag ("Player") || hit.transform.GetComponent<Enemy> () || hit.transform.CompareTag ("Terrain")) {
+			if (hit.transform.CompareTag ("Player") || hit.transform.GetComponent<KTEnemy> () || hit.transform.CompareTag ("Terrain")) {
 				if (hit.transform.gameObject != gameObject) {
 					if (state != Constants.EnemyState.kEnemyChangingDirection) {
 						state = Constants.EnemyState.kEnemyChangingDirection;

@@ -43,7 +43,7 @@ public class KTPlayer : MonoBehaviour {
 	
 	private bool isOnWater;
 		
-	private Enemy rotationTargetEnemy;
+	private KTEnemy rotationTargetEnemy;
 
 	private AudioSource killSource;
 	private AudioSource hitSource;
@@ -158,7 +158,7 @@ public class KTPlayer : MonoBehaviour {
 	/// Only one enemy can hold the look target at a time. This returns true only to the caller that
 	/// fills the empty slot, and false otherwise, even when the current holder asks again.
 	/// </summary>
-	public bool MakeLookAt(Enemy enemy){
+	public bool MakeLookAt(KTEnemy enemy){
 		if (rotationTargetEnemy == null) {
 			rotationTargetEnemy = enemy;
 			return true;
@@ -174,7 +174,7 @@ public class KTPlayer : MonoBehaviour {
 	/// <summary>
 	/// Only the enemy currently holding the target can release it.
 	/// </summary>
-	public void StopLookAt(Enemy enemy){
+	public void StopLookAt(KTEnemy enemy){
 		if (rotationTargetEnemy != null && rotationTargetEnemy == enemy) {
 			rotationTargetEnemy = null;
 		}
