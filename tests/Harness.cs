@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the host does, on a first run: PlayerPrefs in a file of the tests' own, and
+// Controller's statics as a new program has them.
+public static class Harness
+{
+	public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "hunting-tests-prefs.txt");
+	static StringWriter output;
+
+	static Harness()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
+		Scenes.Register();
+	}
+
+	public static void FirstRun()
+	{
+		File.Delete(PrefsFile);
+		NewProgram();
+	}
+
+	public static void NewProgram()
+	{
+		typeof(Controller).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Controller.shouldSwitchToUpgrades = false;
+		output = new StringWriter();
+		Engine.Output = output;
+		Console.SetOut(output);
+		Engine.Errors.Clear();
+		Engine.Boot("MenuScene");
+	}
+
+	public static string Output { get { return output.ToString(); } }
+
+	public static string Do(params string[] commands)
+	{
+		int start = output.ToString().Length;
+		foreach (string command in commands) Program.Execute(command);
+		return output.ToString().Substring(start);
+	}
+
+	public static GameObject Find(string path)
+	{
+		foreach (Transform t in Engine.All<Transform>())
+			if (PathOf(t) == path) return t.gameObject;
+		return null;
+	}
+
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+	public static string SpriteName(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
+}
