@@ -176,14 +176,14 @@ public static class Scenes
 	// name, type, hunter, width, height, length
 	static readonly object[][] Animals = {
 		new object[] { "Bear", Constants.EnemyType.kEnemyBear, true, 2f, 2f, 3f },
-		new object[] { "Snake", Constants.EnemyType.kEnemySnake, true, 0.6f, 1.4f, 3f },
+		new object[] { "Snake", Constants.EnemyType.kEnemySnake, true, 1f, 1.4f, 3f },
 		new object[] { "Wolf", Constants.EnemyType.kEnemyWolf, true, 1f, 1.5f, 2f },
 		new object[] { "Owl", Constants.EnemyType.kEnemyOwl, false, 1f, 1.4f, 1f },
 		new object[] { "Fox", Constants.EnemyType.kEnemyFox, false, 1f, 1.4f, 1.6f },
-		new object[] { "Rabbit", Constants.EnemyType.kEnemyRabbit, false, 0.8f, 1.4f, 1f },
+		new object[] { "Rabbit", Constants.EnemyType.kEnemyRabbit, false, 1f, 1.4f, 1f },
 		new object[] { "Puma", Constants.EnemyType.kEnemyPuma, true, 1f, 1.5f, 2.2f },
 		new object[] { "Goat", Constants.EnemyType.kEnemyGoat, false, 1f, 1.6f, 1.8f },
-		new object[] { "Chicken", Constants.EnemyType.kEnemyChicken, false, 0.8f, 1.4f, 0.8f },
+		new object[] { "Chicken", Constants.EnemyType.kEnemyChicken, false, 1f, 1.4f, 1f },
 	};
 
 	static KTEnemy Animal(object[] data, Transform prefabs)
@@ -241,7 +241,7 @@ public static class Scenes
 		playerObject.tag = "Player";
 		BoxCollider playerBox = playerObject.AddComponent<BoxCollider>();
 		playerBox.center = new Vector3(0, 1, 0);
-		playerBox.size = new Vector3(1, 2, 1);
+		playerBox.size = new Vector3(0.6f, 2, 0.6f);
 		KTPlayer player = game.player = playerObject.AddComponent<KTPlayer>();
 		player.xUpLimit = player.zUpLimit = 490;
 		player.xDownLimit = player.zDownLimit = -490;
@@ -268,7 +268,8 @@ public static class Scenes
 		KTCamera view = cameraObject.AddComponent<KTCamera>();
 		view.target = view.targetTransform = pivot;
 		view.speed = 5;
-		view.targetPos = new Vector3(1, 1, -5);
+		// Over the shoulder: the gun's ray from the camera passes beside the hunter.
+		view.targetPos = new Vector3(0.4f, 1, -5);
 		view.targetRotation = Vector3.zero;
 		view.topTargetPos = new Vector3(0, 25, -8);
 		view.topTargetRotation = new Vector3(70, 0, 0);

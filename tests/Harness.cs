@@ -57,3 +57,36 @@ public static class Harness
 	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 	public static string SpriteName(string path) { return Find(path).GetComponent<UISprite>().spriteName; }
 }
+
+// Aiming and shooting as a player does, with the mouse and the attack button.
+public static class Hunter
+{
+	public static KTEnemy[] Animals() { return System.Linq.Enumerable.ToArray(Engine.All<KTEnemy>()); }
+
+	public static float Bearing(Component thing)
+	{
+		Vector3 p = Camera.main.transform.InverseTransformPoint(thing.GetComponent<Collider>().bounds.center);
+		return (float)(Math.Atan2(p.x, p.z) * 180 / Math.PI);
+	}
+
+	public static void AimAt(KTEnemy animal)
+	{
+		for (int i = 0; i < 10 && Math.Abs(Bearing(animal)) > 0.2f; i++)
+			Harness.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mouse {0} 0", Bearing(animal) / 15));
+	}
+
+	public static bool IsDead(KTEnemy animal) { return !animal.energyBar.gameObject.activeSelf; }
+
+	public static int Kill(KTEnemy animal)
+	{
+		int shots = 0;
+		while (!IsDead(animal) && shots < 10) {
+			AimAt(animal);
+			Harness.Do("click Attack");
+			shots++;
+		}
+		return shots;
+	}
+
+	public static float Stamina() { return Harness.Find("HUD/Stamina").GetComponent<UISlider>().value; }
+}
