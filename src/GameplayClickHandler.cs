@@ -9,6 +9,7 @@ public class GameplayClickHandler : MonoBehaviour {
 	
 	public void AttackClicked() {
 		
+		GameController.SharedController().gunHandle.Fire();
 	}
 	
 	public void PauseClicked() {

@@ -15,4 +15,18 @@ public class GunHanddle : MonoBehaviour {
 	public void StopZooming() {
 		crossHair.SetActive(false);
 	}
+
+	public void Fire() {
+		if (!GameController.SharedController().ShowCrossHair) {
+			return;
+		}
+		RaycastHit hit;
+		Transform cameraTransform = Camera.main.transform;
+		if (Physics.Raycast(cameraTransform.position, cameraTransform.forward, out hit)) {
+			KTEnemy enemy = hit.transform.GetComponent<KTEnemy>();
+			if (enemy) {
+				enemy.ApplyDamage(Controller.GetStrength());
+			}
+		}
+	}
 }
