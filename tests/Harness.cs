@@ -21,6 +21,7 @@ public static class Harness
 
 	public static void FirstRun()
 	{
+		UnityEngine.Random.seed = 1;
 		File.Delete(PrefsFile);
 		NewProgram();
 	}
@@ -62,6 +63,13 @@ public static class Harness
 public static class Hunter
 {
 	public static KTEnemy[] Animals() { return System.Linq.Enumerable.ToArray(Engine.All<KTEnemy>()); }
+
+	// The nearest live animal, which nothing stands in front of.
+	public static KTEnemy Nearest()
+	{
+		Vector3 eye = GameController.SharedController().player.transform.position;
+		return System.Linq.Enumerable.First(System.Linq.Enumerable.OrderBy(Animals(), a => IsDead(a) ? 1e9f : Vector3.Distance(a.transform.position, eye)));
+	}
 
 	public static float Bearing(Component thing)
 	{

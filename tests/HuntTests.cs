@@ -1,0 +1,66 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class HuntTests
+{
+	public HuntTests() { Harness.FirstRun(); }
+
+	[Fact]
+	public void ShotsHurtAnAnimalInTheCrosshairAndAKillIsCountedAndPaid()
+	{
+		Harness.Do("click WildPlay", "wait 7");
+		KTEnemy animal = Hunter.Nearest();
+		Hunter.AimAt(animal);
+		Harness.Do("click Attack");
+		Assert.Equal(60, animal.energyBar.valueCurrent);
+		Harness.Do("click Attack", "click Attack");
+		Assert.Equal(Color.red, animal.energyBar.GetComponent<EnergyBarToolkit.FilledRenderer3D>().textureBarColor);
+		Assert.Equal(1, Hunter.Kill(animal));
+		Assert.Contains("sound: Kill", Harness.Do("wait 1.1"));
+		Assert.Contains("sound: " + animal.name.Replace("(Clone)", "Death"), Harness.Output);
+		Assert.Equal(1, Controller.GetKills(GameController.SharedController().GetEnemyTypeNumber(animal.Type)));
+		Assert.Equal(60, Controller.GetCurrency());
+		Assert.Equal("60", Harness.Text("HUD/Meat"));
+	}
+
+	[Fact]
+	public void AProvokedHunterRunsAtThePlayerAttacksAndCostsStamina()
+	{
+		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 3");
+		KTPlayer player = GameController.SharedController().player;
+		string said = Harness.Do("wait 3");
+		Assert.Contains("sound: BearAttack", said);
+		Assert.Contains("sound: Hit", said);
+		Assert.True(Hunter.Stamina() < 1 - 5f / 120);
+		KTEnemy attacker = Hunter.Animals().OrderBy(a => Vector3.Distance(a.transform.position, player.transform.position)).First();
+		Vector3 toAttacker = Vector3.Normalize(attacker.transform.position - player.transform.position);
+		Assert.True(Vector3.Dot(player.transform.forward, toAttacker) > 0.9f);
+	}
+
+	[Fact]
+	public void AHunterThatThePlayerEscapesBecomesSafe()
+	{
+		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 6");
+		KTPlayer player = GameController.SharedController().player;
+		player.transform.position = player.transform.position + new Vector3(0, 0, 200);
+		Harness.Do("wait 1");
+		float stamina = Hunter.Stamina();
+		Assert.DoesNotContain("sound: Hit", Harness.Do("wait 2"));
+		Assert.True(Hunter.Animals().All(a => a.CanProvoke()));
+		Assert.InRange(stamina - Hunter.Stamina(), 0f, 2.1f / 120);
+	}
+
+	[Fact]
+	public void ADeadAnimalThatLeavesTheViewGoesBackToThePool()
+	{
+		Harness.Do("click WildPlay", "wait 7");
+		KTEnemy animal = Hunter.Nearest();
+		Hunter.Kill(animal);
+		Harness.Do("wait 0.5");
+		Assert.True(animal.gameObject.activeSelf);
+		Harness.Do("mouse 12 0");
+		Assert.False(animal.gameObject.activeSelf);
+		Assert.True(animal.IsFree());
+	}
+}
