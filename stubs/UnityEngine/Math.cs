@@ -52,7 +52,8 @@ namespace UnityEngine
 			Vector3 na = a / la, nb = b / lb;
 			float angle = (float)(Math.Acos(Mathf.Clamp(Dot(na, nb), -1f, 1f)) * 180 / Math.PI);
 			Vector3 axis = Cross(na, nb);
-			if (axis.magnitude < 1e-5f) axis = Math.Abs(na.y) < 0.99f ? Cross(na, up) : Cross(na, forward);
+			// Opposite directions turn about the vertical where they can.
+			if (axis.magnitude < 1e-5f) axis = Math.Abs(na.y) < 0.99f ? up : new Vector3(1, 0, 0);
 			Vector3 dir = Quaternion.AngleAxis(angle * t, axis) * na;
 			return dir * (la + (lb - la) * t);
 		}
@@ -229,6 +230,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Infinity = float.PositiveInfinity;
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 	}
