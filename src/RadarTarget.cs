@@ -16,7 +16,7 @@ public class RadarTarget : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.position = targetTransform.position + posDiff;
-		transform.eulerAngles = targetTransform.eulerAngles + anglesDiff;
+		transform.position = targetTransform.position - posDiff;
+		transform.eulerAngles = targetTransform.eulerAngles - anglesDiff;
 	}
 }
