@@ -197,7 +197,7 @@ public static class Scenes
 		enemy.type = (Constants.EnemyType)data[1];
 		enemy.canAttack = hunter;
 		enemy.speed = hunter ? 400 : 300;
-		enemy.damageValue = hunter ? 8 : 0;
+		enemy.damageValue = hunter ? 2 : 0;
 		enemy.runAnimSpeed = 1f;
 		enemy.idleAnimName = new[] { "Idle" };
 		enemy.runningAnimName = "Run";
@@ -245,7 +245,7 @@ public static class Scenes
 		KTPlayer player = game.player = playerObject.AddComponent<KTPlayer>();
 		player.xUpLimit = player.zUpLimit = 490;
 		player.xDownLimit = player.zDownLimit = -490;
-		player.sphereRadius = 15;
+		player.sphereRadius = 25;
 		player.enemyLayer = 1 << EnemyLayer;
 		player.terrainLayer = 1 << TerrainLayer;
 		player.beginSounds = Clips("Begin", 3, 2f);
@@ -284,7 +284,7 @@ public static class Scenes
 
 		EnemyGenerator generator = game.enemyGenerator = Obj("EnemyGenerator").AddComponent<EnemyGenerator>();
 		generator.enemyPool = Obj("EnemyPool").transform;
-		generator.placementDifference = 30;
+		generator.placementDifference = 40;
 		Transform prefabs = Obj("Prefabs", null, false).transform;
 		generator.enemies = Array.ConvertAll(Animals, a => Animal(a, prefabs));
 		generator.maxBear = 2;
@@ -309,6 +309,8 @@ public static class Scenes
 		gun.guns = new[] { Obj("Rifle", gun.transform, false) };
 		gun.crossHair = Sprite("CrossHair", hud, "CrossHair").gameObject;
 		gun.crossHair.SetActive(false);
+		// The shot passes the hunter and stops at an animal or the ground.
+		gun.targetLayer = (1 << EnemyLayer) | (1 << TerrainLayer);
 
 		RadarTarget radar = Obj("Radar").AddComponent<RadarTarget>();
 		radar.transform.localPosition = new Vector3(0, 100, 0);

@@ -4,6 +4,7 @@ public class GunHanddle : MonoBehaviour {
 
 	public GameObject[] guns;
 	public GameObject crossHair;
+	public LayerMask targetLayer;
 
 	public void SwitchGun(int index) {
 		for (int i = 0; i < guns.Length; i++) {
@@ -22,7 +23,7 @@ public class GunHanddle : MonoBehaviour {
 		}
 		RaycastHit hit;
 		Transform cameraTransform = Camera.main.transform;
-		if (Physics.Raycast(cameraTransform.position, cameraTransform.forward, out hit)) {
+		if (Physics.Raycast(cameraTransform.position, cameraTransform.forward, out hit, Mathf.Infinity, targetLayer.value)) {
 			KTEnemy enemy = hit.transform.GetComponent<KTEnemy>();
 			if (enemy) {
 				enemy.ApplyDamage(Controller.GetStrength());
