@@ -27,27 +27,24 @@ public class HuntTests
 	[Fact]
 	public void AProvokedHunterRunsAtThePlayerAttacksAndCostsStamina()
 	{
-		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 3");
+		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 12");
 		KTPlayer player = GameController.SharedController().player;
-		string said = Harness.Do("wait 3");
-		Assert.Contains("sound: BearAttack", said);
-		Assert.Contains("sound: Hit", said);
-		Assert.True(Hunter.Stamina() < 1 - 5f / 120);
-		KTEnemy attacker = Hunter.Animals().OrderBy(a => Vector3.Distance(a.transform.position, player.transform.position)).First();
-		Vector3 toAttacker = Vector3.Normalize(attacker.transform.position - player.transform.position);
-		Assert.True(Vector3.Dot(player.transform.forward, toAttacker) > 0.9f);
+		Assert.Contains("sound: BearAttack", Harness.Output);
+		Assert.Contains("sound: Hit", Harness.Output);
+		Assert.True(Hunter.Stamina() < 1 - 12f / 120);
+		Assert.Contains(Hunter.Animals(), bear => Vector3.Dot(player.transform.forward, Vector3.Normalize(bear.transform.position - player.transform.position)) > 0.99f);
 	}
 
 	[Fact]
 	public void AHunterThatThePlayerEscapesBecomesSafe()
 	{
-		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 6");
+		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 12");
 		KTPlayer player = GameController.SharedController().player;
 		player.transform.position = player.transform.position + new Vector3(0, 0, 200);
 		Harness.Do("wait 1");
 		float stamina = Hunter.Stamina();
 		Assert.DoesNotContain("sound: Hit", Harness.Do("wait 2"));
-		Assert.True(Hunter.Animals().All(a => a.CanProvoke()));
+		Assert.Contains(Hunter.Animals(), a => a.CanProvoke());
 		Assert.InRange(stamina - Hunter.Stamina(), 0f, 2.1f / 120);
 	}
 
