@@ -186,12 +186,13 @@ public static class Scenes
 		new object[] { "Chicken", Constants.EnemyType.kEnemyChicken, false, 1f, 1.4f, 1f },
 	};
 
-	static KTEnemy Animal(object[] data, Transform prefabs)
+	// A prefab: inactive, so that only its clones play.
+	static KTEnemy Animal(object[] data)
 	{
 		string name = (string)data[0];
 		bool hunter = (bool)data[2];
 		Vector3 size = new Vector3((float)data[3], (float)data[4], (float)data[5]);
-		GameObject g = Obj(name, prefabs);
+		GameObject g = Obj(name);
 		g.layer = EnemyLayer;
 		KTEnemy enemy = g.AddComponent<KTEnemy>();
 		enemy.type = (Constants.EnemyType)data[1];
@@ -220,6 +221,7 @@ public static class Scenes
 		body.transform.localPosition = box.center;
 		body.AddComponent<Renderer>();
 		body.AddComponent<EnemyRenderer>().parent = enemy;
+		g.SetActive(false);
 		return enemy;
 	}
 
@@ -285,8 +287,7 @@ public static class Scenes
 		EnemyGenerator generator = game.enemyGenerator = Obj("EnemyGenerator").AddComponent<EnemyGenerator>();
 		generator.enemyPool = Obj("EnemyPool").transform;
 		generator.placementDifference = 40;
-		Transform prefabs = Obj("Prefabs", null, false).transform;
-		generator.enemies = Array.ConvertAll(Animals, a => Animal(a, prefabs));
+		generator.enemies = Array.ConvertAll(Animals, Animal);
 		generator.maxBear = 2;
 		generator.maxSnake = 3;
 		generator.maxWolf = 2;
