@@ -60,4 +60,16 @@ public class HuntTests
 		Assert.False(animal.gameObject.activeSelf);
 		Assert.True(animal.IsFree());
 	}
+
+	[Fact]
+	public void AnAnimalBeyondTheTerrainDiesUnseenAndPaysNothing()
+	{
+		Harness.Do("click WildPlay", "wait 2");
+		KTEnemy animal = Hunter.Animals()[0];
+		animal.transform.position = new Vector3(510, 0, 0);
+		Harness.Do("wait 2.1");
+		Assert.True(Hunter.IsDead(animal));
+		Assert.DoesNotContain("Death", Harness.Output);
+		Assert.Equal(0, Controller.GetTotalKills());
+	}
 }
