@@ -109,7 +109,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Sees(Vector3 worldPoint)
+		internal bool Sees(Vector3 worldPoint)
 		{
 			Vector3 p = transform.InverseTransformPoint(worldPoint);
 			if (p.z < nearClipPlane || p.z > farClipPlane) return false;

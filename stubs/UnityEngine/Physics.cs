@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): colliders judged by their world bounds, ray and
+// Stand-in for the Unity engine (UnityEngine): box colliders judged by their world bounds, ray and
 // sphere queries over the active ones, and rigidbodies that move by their velocity. No collisions.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
@@ -64,20 +63,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * (radius * 2)); } }
-	}
-
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
-		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum KeyCode { None, Escape, F }
 
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
