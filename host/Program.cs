@@ -64,7 +64,7 @@ public static class Program
 		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
-	static string PathOf(Transform t)
+	public static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}

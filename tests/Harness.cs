@@ -49,11 +49,9 @@ public static class Harness
 	public static GameObject Find(string path)
 	{
 		foreach (Transform t in Engine.All<Transform>())
-			if (PathOf(t) == path) return t.gameObject;
+			if (Program.PathOf(t) == path) return t.gameObject;
 		return null;
 	}
-
-	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
 	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 	public static string SpriteName(string path) { return Find(path).GetComponent<UISprite>().spriteName; }

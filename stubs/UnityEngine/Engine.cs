@@ -381,7 +381,7 @@ namespace UnityEngine
 					Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
 					copy.go = g;
 					g.components.Add(copy);
-					if (copy is Collider) colliders.Add((Collider)copy);
+					ComponentAdded(copy);
 					map[c] = copy;
 				}
 			for (int i = 0; i < source.transform.childCount; i++)
