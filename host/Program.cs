@@ -29,7 +29,7 @@ public static class Program
 		KeyCode key;
 		if (command == "quit") return false;
 		if (command == "click" && words.Length == 2) {
-			UIButton button = Engine.All<UIButton>().FirstOrDefault(b => b.name == argument);
+			UIButton button = Engine.All<UIButton>().FirstOrDefault(b => b.name == argument && OnScreen(b));
 			if (button == null) return Say("no button named " + argument + " on the screen");
 			button.Click();
 			Engine.RunFrame();
@@ -69,17 +69,25 @@ public static class Program
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// Each active label's text and each active sprite's name.
+	// On the screen: within half a screen of its centre; the screen is the menu's slide wide, 1280.
+	static bool OnScreen(Component widget)
+	{
+		return Math.Abs(widget.transform.position.x) < 640;
+	}
+
+	// Each active label's text, sprite's name and slider's value on the screen.
 	static void Screen()
 	{
 		Console.WriteLine("[" + Application.loadedLevelName + "]");
-		foreach (Component widget in Engine.All<Component>()) {
+		foreach (Component widget in Engine.All<Component>().Where(OnScreen)) {
 			if (widget is UILabel) Console.WriteLine(PathOf(widget.transform) + ": " + ((UILabel)widget).text);
 			if (widget is UISprite) Console.WriteLine(PathOf(widget.transform) + " [" + ((UISprite)widget).spriteName + "]");
+			if (widget is UISlider) Console.WriteLine(PathOf(widget.transform) + ": " + ((UISlider)widget).value.ToString("F2", CultureInfo.InvariantCulture));
 		}
 	}
 
-	// What the main camera sees, with its bearing (degrees right of straight ahead) and distance.
+	// What the main camera sees, with its bearing (degrees right of straight ahead), distance and
+	// an animal's health bar while it shows.
 	static void Look()
 	{
 		Camera camera = Camera.main;
@@ -92,8 +100,15 @@ public static class Program
 			Transform thing = r.transform.parent ?? r.transform;
 			Vector3 p = camera.transform.InverseTransformPoint(thing.position);
 			double bearing = Math.Atan2(p.x, p.z) * 180 / Math.PI;
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}  bearing {1:F0}  distance {2:F1}",
-				thing.name, bearing, Vector3.Distance(camera.transform.position, thing.position)));
+			KTEnemy animal = thing.GetComponent<KTEnemy>();
+			string health = string.Empty;
+			if (animal != null && animal.energyBar.gameObject.activeSelf) {
+				EnergyBar bar = animal.energyBar;
+				bool red = bar.GetComponent<EnergyBarToolkit.FilledRenderer3D>().textureBarColor == Color.red;
+				health = "  health " + bar.valueCurrent + "/" + bar.valueMax + (red ? " red" : " green");
+			}
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}  bearing {1:F0}  distance {2:F1}{3}",
+				thing.name, bearing, Vector3.Distance(camera.transform.position, thing.position), health));
 		}
 	}
 }

@@ -17,7 +17,11 @@ public static class Scenes
 	static GameObject Obj(string name, Transform parent = null, bool active = true)
 	{
 		GameObject g = new GameObject(name);
-		if (parent != null) g.transform.parent = parent;
+		if (parent != null) {
+			// Placed in its parent, as a scene file keeps it, wherever the parent stands.
+			g.transform.parent = parent;
+			g.transform.localPosition = Vector3.zero;
+		}
 		g.SetActive(active);
 		return g;
 	}
@@ -70,6 +74,14 @@ public static class Scenes
 		Transform panel = Obj(name).transform;
 		panel.localPosition = new Vector3(x, 0, 0);
 		return panel;
+	}
+
+	// A blank body where the menu camera sees it once its opening move ends.
+	static GameObject Body(GameObject g, Vector3 position)
+	{
+		g.transform.localPosition = position;
+		Obj("Body", g.transform).AddComponent<Renderer>();
+		return g;
 	}
 
 	static Transform Bars(string name, Transform parent)
@@ -149,19 +161,20 @@ public static class Scenes
 		menu.background = Sprite("Background", null, "Background").gameObject;
 
 		GameObject objects3D = menu.objects3D = Obj("Objects3D", null, false);
-		MenuEnemy enemy = Obj("MenuAnimal", objects3D.transform).AddComponent<MenuEnemy>();
+		MenuEnemy enemy = Body(Obj("MenuAnimal", objects3D.transform), new Vector3(2, 0, 8)).AddComponent<MenuEnemy>();
 		enemy.runAnimName = "Run";
 		Clips(enemy.gameObject, "Run");
 		enemy.gameObject.AddComponent<hoMove>().enabled = false;
-		MenuPlayer hunter = Obj("MenuHunter", objects3D.transform).AddComponent<MenuPlayer>();
+		MenuPlayer hunter = Body(Obj("MenuHunter", objects3D.transform), new Vector3(-2, 0, 4)).AddComponent<MenuPlayer>();
 		hunter.enemy = enemy;
 		hunter.runAnimName = "Run";
 		Clips(hunter.gameObject, "Run");
 		hunter.gameObject.AddComponent<hoMove>().enabled = false;
 		LiveSceneHandler live = Obj("LiveScenes", objects3D.transform).AddComponent<LiveSceneHandler>();
-		live.liveCombinations = new[] { Obj("LiveScene_1", live.transform, false), Obj("LiveScene_2", live.transform, false) };
+		live.liveCombinations = new[] { Body(Obj("LiveScene_1", live.transform, false), new Vector3(-8, 0, 20)),
+			Body(Obj("LiveScene_2", live.transform, false), new Vector3(8, 0, 20)) };
 		EffectsHandler effects = Obj("Effects", objects3D.transform).AddComponent<EffectsHandler>();
-		effects.rainEffects = new[] { Obj("Rain", effects.transform, false) };
+		effects.rainEffects = new[] { Body(Obj("Rain", effects.transform, false), new Vector3(0, 4, 10)) };
 
 		GameObject camera = Obj("MenuCamera");
 		camera.tag = "MainCamera";

@@ -12,10 +12,8 @@ public class HuntTests
 		Harness.Do("click WildPlay", "wait 7");
 		KTEnemy animal = Hunter.Nearest();
 		Hunter.AimAt(animal);
-		Harness.Do("click Attack");
-		Assert.Equal(60, animal.energyBar.valueCurrent);
-		Harness.Do("click Attack", "click Attack");
-		Assert.Equal(Color.red, animal.energyBar.GetComponent<EnergyBarToolkit.FilledRenderer3D>().textureBarColor);
+		Assert.Contains("health 60/80 green", Harness.Do("click Attack", "look"));
+		Assert.Contains("health 20/80 red", Harness.Do("click Attack", "click Attack", "look"));
 		Assert.Equal(1, Hunter.Kill(animal));
 		Assert.Contains("sound: Kill", Harness.Do("wait 1.1"));
 		Assert.Contains("sound: " + animal.name.Replace("(Clone)", "Death"), Harness.Output);

@@ -1,10 +1,17 @@
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class ModeTests
 {
 	public ModeTests() { Harness.FirstRun(); }
+
+	static float StaminaOnScreen()
+	{
+		return float.Parse(Regex.Match(Harness.Do("screen"), @"HUD/Stamina: (\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
+	}
 
 	[Fact]
 	public void AWildRoundSpawnsAnimalsUntilStaminaRunsOut()
@@ -15,9 +22,10 @@ public class ModeTests
 		Assert.Null(Harness.Find("LoadingPanel"));
 		Assert.InRange(Hunter.Animals().Length, 3, 5);
 		int first = Hunter.Animals().Length;
+		float stamina = StaminaOnScreen();
 		Harness.Do("wait 10");
 		Assert.True(Hunter.Animals().Length > first);
-		Assert.True(Hunter.Stamina() < 1 - 10f / 120);
+		Assert.InRange(stamina - StaminaOnScreen(), 10f / 120 - 0.011f, 10f / 120 + 0.011f);
 		Transform radar = Harness.Find("Radar").transform, player = GameController.SharedController().player.transform;
 		float turn = (radar.eulerAngles.y - player.eulerAngles.y + 360) % 360;
 		Harness.Do("mouse 3 0");
@@ -85,7 +93,7 @@ public class ModeTests
 	[Fact]
 	public void EmptyStaminaFailsAnAdventure()
 	{
-		Harness.Do("click LevelButton_1", "wait 2", "click AdventuresPlay", "wait 121");
+		Harness.Do("click Adventures", "wait 0.6", "click LevelButton_1", "wait 2", "click AdventuresPlay", "wait 121");
 		Assert.Equal("Adventure Failed", Harness.Text("AdventuresPanel/Title"));
 		Assert.Equal("Star_Background", Harness.SpriteName("AdventuresPanel/Star_1"));
 		Assert.Null(Harness.Find("AdventuresPanel/AdventuresPlay"));
@@ -118,7 +126,7 @@ public class ModeTests
 	[Fact]
 	public void UpgradesAfterAGameOpensTheMenuOnItsUpgradesPanel()
 	{
-		Harness.Do("click Battle5", "wait 40", "click Upgrades", "wait 0.1");
+		Harness.Do("click Battles", "wait 0.6", "click Battle5", "wait 40", "click Upgrades", "wait 0.1");
 		Assert.Equal("MenuScene", Application.loadedLevelName);
 		Assert.Equal(0, Harness.Find("UpgradesMenu").transform.localPosition.x);
 	}
