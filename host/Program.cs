@@ -69,10 +69,10 @@ public static class Program
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// On the screen: within half a screen of its centre; the screen is the menu's slide wide, 1280.
+	// On the screen: within half a screen of its centre.
 	static bool OnScreen(Component widget)
 	{
-		return Math.Abs(widget.transform.position.x) < 640;
+		return Math.Abs(widget.transform.position.x) < Scenes.ScreenWidth / 2;
 	}
 
 	// Each active label's text, sprite's name and slider's value on the screen.

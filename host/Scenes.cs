@@ -7,6 +7,8 @@ public static class Scenes
 {
 	public const int EnemyLayer = 8;
 	public const int TerrainLayer = 9;
+	// The screen's width, which the menu's panels slide by.
+	public const float ScreenWidth = 1280;
 
 	public static void Register()
 	{
@@ -96,8 +98,8 @@ public static class Scenes
 		GameObject menuObject = Obj("Menu");
 		Menu menu = menuObject.AddComponent<Menu>();
 		Sound(menuObject, "UpgradeSound", 0.5f);
-		menu.XNegValue = -1280;
-		menu.XPosValue = 1280;
+		menu.XNegValue = -ScreenWidth;
+		menu.XPosValue = ScreenWidth;
 		menu.YNegValue = -720;
 		menu.YPosValue = 720;
 		MenuClickHandler clicks = Obj("MenuClickHandler").AddComponent<MenuClickHandler>();
