@@ -215,11 +215,11 @@ public static class Scenes
 		enemy.speed = hunter ? 400 : 300;
 		enemy.damageValue = hunter ? 2 : 0;
 		enemy.runAnimSpeed = 1f;
-		enemy.idleAnimName = new[] { "Idle" };
+		enemy.idleAnimName = new[] { "Idle", "Idle2" };
 		enemy.runningAnimName = "Run";
 		enemy.attackAnimName = "Attack";
 		enemy.deathAnimName = "Death";
-		Clips(g, "Idle", "Run", "Attack", "Death");
+		Clips(g, "Idle", "Idle2", "Run", "Attack", "Death");
 		BoxCollider box = g.AddComponent<BoxCollider>();
 		box.center = new Vector3(0, size.y / 2, 0);
 		box.size = size;

@@ -424,14 +424,14 @@ public class KTEnemy : MonoBehaviour
 		}
 
 		state = Constants.EnemyState.kEnemyFree;
+		myTransform = transform;
+		myRigidbody = rigidbody;
 
 		PlayIdleAnimation ();
 		health = maxHealth;
 		inAirTime = 0.0f;
 		isGrounded = false;
 		collider.isTrigger = false;
-		myTransform = transform;
-		myRigidbody = rigidbody;
 
 		typeNumber = GameController.SharedController ().GetEnemyTypeNumber (type);
 		animation [runningAnimName].speed = runAnimSpeed;
