@@ -217,8 +217,6 @@ public class EnemyGenerator : MonoBehaviour {
 					AddEnemy(enemyDir[i], areInitialOnes, addVector[i], null);
 				}
 			}
-			
-			totalEnemies += maxToPlace;
 		}
 	}
 	
@@ -260,6 +258,7 @@ public class EnemyGenerator : MonoBehaviour {
 			enemy.transform.position = pos;
 			enemy.gameObject.SetActive(true);
 			enemy.Init();
+			totalEnemies++;
 			
 			if(Controller.GetGameType() == Constants.GameType.kGameTypeBattles) {
 				if(enemy.CanProvoke()) {
@@ -453,7 +452,7 @@ public class EnemyGenerator : MonoBehaviour {
 		else {
 			if(enemyList.Contains(enemy)) {
 				enemyList.Remove(enemy);
-				Destroy(enemy);
+				Destroy(enemy.gameObject);
 			}
 		}
 	}
