@@ -148,8 +148,8 @@ public class Menu : MonoBehaviour
 
 	private void Move(Transform panel1, Transform panel2, Vector2 panel1TargetPos, Vector2 panel2TargetPos, bool isInstant = false)
 	{
-		// Moves are ignored entirely while the popup is visible.
-		if (!IsPopupShowing ()) {
+		// Moves are ignored entirely while the popup is visible or a slide is still running.
+		if (!IsPopupShowing () && !isMoving) {
 
 			if (!isMoving) {
 				isMoving = true;
