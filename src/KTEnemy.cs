@@ -298,7 +298,7 @@ public class KTEnemy : MonoBehaviour
 
 		if (Physics.Raycast (moveRay, out hit, collider.bounds.extents.y * 2) == true) {
 			Quaternion mQuat = Quaternion.FromToRotation (myTransform.up, hit.normal) * myTransform.rotation;
-			mQuat.eulerAngles = new Vector3 (mQuat.eulerAngles.x, mQuat.eulerAngles.y, myTransform.rotation.z);
+			mQuat.eulerAngles = new Vector3 (mQuat.eulerAngles.x, mQuat.eulerAngles.y, myTransform.eulerAngles.z);
 			myTransform.rotation = Quaternion.Lerp (myTransform.rotation, mQuat, Time.deltaTime * 4);
 		}
 	}
