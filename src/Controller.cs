@@ -357,7 +357,7 @@ public static class Controller {
 	public static int GetTotalKills() {
 	
 		int total = 0;
-		for (int i = 1; i < 10; i ++) {
+		for (int i = 1; i <= 10; i ++) {
 			total += GetKills(i);
 		}
 		return total;

@@ -61,7 +61,7 @@ public class ControllerTests
 		Controller.UpdateKills(10, 1);
 		Assert.Equal(2, Controller.GetKills(1));
 		Assert.Equal(1, Controller.GetKills(9));
-		Assert.Equal(3, Controller.GetTotalKills());
+		Assert.Equal(4, Controller.GetTotalKills());
 	}
 
 	[Fact]
