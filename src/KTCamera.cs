@@ -66,6 +66,8 @@ public class KTCamera : MonoBehaviour
 		if (state == Constants.CameraState.kCameraRotating) {
 			ChangeCameraAngles ();
 		}
+
+		CheckForRagdollMovement ();
 	}
 
 	#region main camera movement
