@@ -151,9 +151,7 @@ public class Menu : MonoBehaviour
 		// Moves are ignored entirely while the popup is visible or a slide is still running.
 		if (!IsPopupShowing () && !isMoving) {
 
-			if (!isMoving) {
-				isMoving = true;
-			}
+			isMoving = true;
 			if (isInstant) {
 				panel1.transform.localPosition = panel1TargetPos;
 				panel2.transform.localPosition= panel2TargetPos;
