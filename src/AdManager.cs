@@ -11,7 +11,7 @@ public static class AdManager
 	//declare the event using the delegate
 	public static event AdManagerDelegate RewardedVideoSeenComplete;
 
-	static HZInterstitialAd.AdDisplayListener interstialListener = delegate (string adState, string adTag) 
+	static HZInterstitialAd.AdDisplayListener interstitialListener = delegate (string adState, string adTag) 
 	{
 		if (adState.Equals("show")) { }
 		else if (adState.Equals("hide")) { }
@@ -20,7 +20,7 @@ public static class AdManager
 		else if (adState.Equals("available")) {Debug.Log ("ad fetched= " + adState);
 			if (Controller.canPlayStartingAd)
 			{
-				ShowInterstial();
+				ShowInterstitial();
 				Controller.canPlayStartingAd = false;
 			}
 		}
@@ -53,8 +53,8 @@ public static class AdManager
 			HeyzapAds.start(heyzapPublisherId, HeyzapAds.FLAG_NO_OPTIONS);
 			
 			HZIncentivizedAd.setDisplayListener(listener);
-			HZInterstitialAd.setDisplayListener(interstialListener);
-			CacheInterstial();
+			HZInterstitialAd.setDisplayListener(interstitialListener);
+			CacheInterstitial();
 			CacheRewardedVideo();
 			
 			ChartboostSDK.Chartboost.cacheMoreApps(ChartboostSDK.CBLocation.Default);
@@ -131,7 +131,7 @@ public static class AdManager
 		}
 	}
 	
-	static void CacheInterstial() {
+	static void CacheInterstitial() {
 		if (Application.platform == RuntimePlatform.Android ||
 			Application.platform == RuntimePlatform.IPhonePlayer)
 		{
@@ -142,7 +142,7 @@ public static class AdManager
 		}
 	}
 	
-	public static void ShowInterstial() { 
+	public static void ShowInterstitial() { 
 		if (Application.platform == RuntimePlatform.Android ||
 			Application.platform == RuntimePlatform.IPhonePlayer)
 		{
@@ -150,7 +150,7 @@ public static class AdManager
 			{
 				Debug.Log("Ad Show Interstial");
 				HZInterstitialAd.show("default");
-				CacheInterstial();
+				CacheInterstitial();
 			}
 		}
 	}

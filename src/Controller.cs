@@ -311,7 +311,7 @@ public static class Controller {
 		SetValue(currentKey, units + killsVal);
 	}
 	
-	public static void SetAventureStars(int level, int stars) {
+	public static void SetAdventureStars(int level, int stars) {
 		
 		string currentKey = levelKey + levelKey.GetHashCode() + level + level.GetHashCode();
 		SetValue(currentKey, stars);

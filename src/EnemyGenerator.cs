@@ -105,41 +105,41 @@ public class EnemyGenerator : MonoBehaviour {
 			return adventuresEnemy[adventuresEnemyIndex];
 		}
 		
-		Constants.EnemyType toRetur = Constants.EnemyType.kEnemyNone;
+		Constants.EnemyType toReturn = Constants.EnemyType.kEnemyNone;
 		
 		float delayTiming = 0;
 		
 		do {
 			int type = Random.Range(0, maxEnemies) + 1;
 			
-			toRetur = Constants.EnemyType.kEnemyBear;
+			toReturn = Constants.EnemyType.kEnemyBear;
 			
 			if(type <= 2) {
-				toRetur = Constants.EnemyType.kEnemyBear;
+				toReturn = Constants.EnemyType.kEnemyBear;
 			}
 			else if(type <= 5 && type >= 2) {
-				toRetur = Constants.EnemyType.kEnemySnake;
+				toReturn = Constants.EnemyType.kEnemySnake;
 			}
 			else if(type <= 7 && type >= 5) {
-				toRetur = Constants.EnemyType.kEnemyWolf;
+				toReturn = Constants.EnemyType.kEnemyWolf;
 			}
 			else if(type <= 11 && type >= 7) {
-				toRetur = Constants.EnemyType.kEnemyFox;
+				toReturn = Constants.EnemyType.kEnemyFox;
 			}
 			else if(type <= 19 && type >= 11) {
-				toRetur = Constants.EnemyType.kEnemyRabbit;
+				toReturn = Constants.EnemyType.kEnemyRabbit;
 			}
 			else if(type <= 23 && type >= 19) {
-				toRetur = Constants.EnemyType.kEnemyPuma;
+				toReturn = Constants.EnemyType.kEnemyPuma;
 			}
 			else if(type <= 25 && type >= 23) {
-				toRetur = Constants.EnemyType.kEnemyOwl;
+				toReturn = Constants.EnemyType.kEnemyOwl;
 			}
 			else if(type <= 29 && type >= 25) {
-				toRetur = Constants.EnemyType.kEnemyChicken;
+				toReturn = Constants.EnemyType.kEnemyChicken;
 			}
 			else if(type <= 33 && type >= 29) {
-				toRetur = Constants.EnemyType.kEnemyGoat;
+				toReturn = Constants.EnemyType.kEnemyGoat;
 			}
 			
 			delayTiming += Time.deltaTime;
@@ -149,12 +149,12 @@ public class EnemyGenerator : MonoBehaviour {
 			thresholdDelay *= 2;
 				
 			if(delayTiming > thresholdDelay) {
-				toRetur = Constants.EnemyType.kEnemyNone;
+				toReturn = Constants.EnemyType.kEnemyNone;
 				break;
 			}
-		} while(toRetur == oldType);
+		} while(toReturn == oldType);
 		
-		return toRetur;
+		return toReturn;
 	}
 	
 	private void PlaceRegularEnemies() {

@@ -211,7 +211,7 @@ public class GameController : MonoBehaviour {
 					Controller.UpdateCurrency(adventuresCompleteBonus);
 					adventuresPanel.Init(Constants.AdventuresPanelType.kAdventuresPanelCompleted, "Adventure Complete", string.Empty, winMessage, 3);
 					Controller.UnlockAdventure(Controller.adventureNumber + 1);
-					Controller.SetAventureStars(Controller.adventureNumber, 3);
+					Controller.SetAdventureStars(Controller.adventureNumber, 3);
 					soundManager.PlayWinSound();
 				}
 				else {
@@ -230,7 +230,7 @@ public class GameController : MonoBehaviour {
 			int gameOverCount = Controller.UpdateGameOverCount();
 			print ("gameOverCount= " + gameOverCount);
 			if(gameOverCount % 2 == 0 && gameOverCount > 1) {
-				AdManager.ShowInterstial();
+				AdManager.ShowInterstitial();
 			}
 		}
 	}

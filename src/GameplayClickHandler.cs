@@ -28,7 +28,7 @@ public class GameplayClickHandler : MonoBehaviour {
 		int restartCount = Controller.UpdateRestartCount();
 		if (restartCount % 2 == 0 && restartCount > 1)
 		{
-			AdManager.ShowInterstial();
+			AdManager.ShowInterstitial();
 		}
 		GameController.SharedController().RestartPressed();
 	}

@@ -229,7 +229,7 @@ public class KTEnemy : MonoBehaviour
 		}
 	}
 
-	bool isPlayerOnLeft ()
+	bool IsPlayerOnLeft ()
 	{
 		if (myTransform.InverseTransformPoint (playerTransform.position).x < 0)
 			return true;
@@ -253,7 +253,7 @@ public class KTEnemy : MonoBehaviour
 		
 		Vector3 relativeDir = myTransform.InverseTransformDirection (myTransform.forward);
 		if (dirToMe.y > 0.02f || dirToMe.y < -0.02f) {
-			if (isPlayerOnLeft ()) {
+			if (IsPlayerOnLeft ()) {
 				targetDir = myTransform.TransformDirection (new Vector3 (0.4f, relativeDir.y, relativeDir.z));
 			} else {
 				targetDir = myTransform.TransformDirection (new Vector3 (-0.4f, relativeDir.y, relativeDir.z));

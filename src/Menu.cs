@@ -73,7 +73,7 @@ public class Menu : MonoBehaviour
 	private void CheckForStartingAd(){
 
 		if (!Controller.isProVersion && Controller.canPlayStartingAd) {
-			AdManager.ShowInterstial();
+			AdManager.ShowInterstitial();
 		}
 	}
 
@@ -285,7 +285,7 @@ public class Menu : MonoBehaviour
 		StartGame (battlesMenuTransform);
 	}
 
-	public void UpgradeStength(){
+	public void UpgradeStrength(){
 		if (CanUpdate (Controller.GetStrengthUpgradePrice ())) {
 			Controller.UpdateStrength();
 			UpdateData();

@@ -46,7 +46,7 @@ public class ControllerTests
 		Controller.UnlockAdventure(2);
 		Assert.True(Controller.IsAdventureUnlocked(2));
 		Assert.Equal(-1, Controller.GetLevelStars(2));
-		Controller.SetAventureStars(2, 3);
+		Controller.SetAdventureStars(2, 3);
 		Controller.UnlockAdventure(2);
 		Assert.Equal(3, Controller.GetLevelStars(2));
 		Assert.False(Controller.IsAdventureUnlocked(3));
