@@ -23,9 +23,9 @@ public static class Controller {
 	static string currencyKey = "Mlksdlasksalklk";
 	static string totalCurrencyKey = "Tkasldasjdasj";
 	
-	static string strengthUpgradePrice = "Spdasl;dsalksadkl";
-	static string speedUpgradePrice = "St;dsalksadkl";
-	static string staminaUpgradePrice = "Sm;dsalksadkl";
+	static string strengthUpgradePriceKey = "Spdasl;dsalksadkl";
+	static string speedUpgradePriceKey = "St;dsalksadkl";
+	static string staminaUpgradePriceKey = "Sm;dsalksadkl";
 	static string rainKey = "Rkawldsak";
 	static string playerAttackKey = "PAalsdkasldjsa";
 	static string dayTimeKey = "dKTlwadjkasjaskjd";
@@ -248,17 +248,17 @@ public static class Controller {
 	
 	public static int GetStrengthUpgradePrice() {
 		
-		return GetValue(strengthUpgradePrice);
+		return GetValue(strengthUpgradePriceKey);
 	}
 	
 	public static int GetSpeedUpgradePrice() {
 		
-		return GetValue(speedUpgradePrice);
+		return GetValue(speedUpgradePriceKey);
 	}
 	
 	public static int GetStaminaUpgradePrice() {
 		
-		return GetValue(staminaUpgradePrice);
+		return GetValue(staminaUpgradePriceKey);
 	}
 	
 	public static int GetStrengthPoints() {
@@ -391,17 +391,17 @@ public static class Controller {
 	
 	static void UpdateStrengthUpgradePrice() {
 		
-		DoubleAmount(strengthUpgradePrice, GetStrengthUpgradePrice());
+		DoubleAmount(strengthUpgradePriceKey, GetStrengthUpgradePrice());
 	}
 	
 	static void UpdateSpeedUpgradePrice() {
 		
-		DoubleAmount(speedUpgradePrice, GetSpeedUpgradePrice());
+		DoubleAmount(speedUpgradePriceKey, GetSpeedUpgradePrice());
 	}
 	
 	static void UpdateStaminaUpgradePrice() {
 		
-		DoubleAmount(staminaUpgradePrice, GetStaminaUpgradePrice());
+		DoubleAmount(staminaUpgradePriceKey, GetStaminaUpgradePrice());
 	}
 	
 	static int GetPoints(int currentValue, int increaseValue, int startingValue) {
