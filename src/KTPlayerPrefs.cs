@@ -31,9 +31,9 @@ public static class KTPlayerPrefs {
 	}
 
 	private static int GetActualValue(string key){
-		string _hashKey = PlayerPrefs.GetString(GetKey(key));
-		if (_hashKey != null) {
-			string[] strings = _hashKey.Split ('$');
+		string storedValue = PlayerPrefs.GetString(GetKey(key));
+		if (storedValue != null) {
+			string[] strings = storedValue.Split ('$');
 			// A missing entry or one without '$' reads as 0. An unparsable number also gives 0,
 			// because TryParse leaves it at 0.
 			if (strings.Length > 1) {
@@ -50,15 +50,11 @@ public static class KTPlayerPrefs {
 	}
 
 	private static string GetKey(string key){
-		string _key = string.Empty;
-		_key = string.Empty + key.GetHashCode() + key;
-		return _key;
+		return key.GetHashCode() + key;
 	}
 
 	private static string GetValue(int val){
-		string _val = string.Empty;
-		_val = string.Empty + string.Empty + val.GetHashCode() + '$' + val;
-		return _val;
+		return string.Empty + val.GetHashCode() + '$' + val;
 	}
 		
 }
