@@ -121,9 +121,6 @@ public class KTEnemy : MonoBehaviour
 				CancelInvoke ("ContinueIdleAnimation");
 				animation.CrossFade (attackAnimName);
 
-				KTPlayer player = playerTransform.GetComponent<KTPlayer> ();
-
-
 				CancelInvoke ("DecreasePlayerHealth");
 				CheckForPlayerRotation ();
 
@@ -147,13 +144,13 @@ public class KTEnemy : MonoBehaviour
 
 	void StopLooking ()
 	{
-		playerTransform.GetComponent<KTPlayer> ().StopLookAt (this.gameObject.GetComponent<KTEnemy> ());
+		playerTransform.GetComponent<KTPlayer> ().StopLookAt (this);
 	}
 
 	void CheckForPlayerRotation ()
 	{
 		KTPlayer player = playerTransform.GetComponent<KTPlayer> ();
-		shouldStopLooking = player.MakeLookAt (this.gameObject.GetComponent<KTEnemy> ());
+		shouldStopLooking = player.MakeLookAt (this);
 	}
 
 	void DecreasePlayerHealth ()
@@ -206,15 +203,6 @@ public class KTEnemy : MonoBehaviour
 
 	void CheckForRemoval ()
 	{
-		if (isSafe == false) {
-			float dist = Vector3.Distance (myTransform.position, playerTransform.position);
-			float checkValue = 100.0f;
-
-			if (canAttack) {
-				checkValue = 30.0f;
-			}
-		}
-
 		if (myTransform.position.x > GameController.SharedController ().maxTerrainXPos || myTransform.position.z > GameController.SharedController ().maxTerrainZPos) {
 			Die (false);
 		} else if (myTransform.position.y < -10.0f) {
@@ -528,7 +516,7 @@ public class KTEnemy : MonoBehaviour
 	public void Remove ()
 	{
 		if (state == Constants.EnemyState.kEnemyDead) {
-			GameController.SharedController ().ReduceEnemies (gameObject.GetComponent<KTEnemy> ());
+			GameController.SharedController ().ReduceEnemies (this);
 			gameObject.SetActive (false);
 		}
 	}

@@ -54,8 +54,8 @@ public class KTSlider : MonoBehaviour {
 
 	public void SetValue(int curValue, int maxValue){
 		AssignSlider();
-		// The float casts make 3 of 10 give 0.3 instead of integer 0.
-		float newValue = (float)curValue / (float)maxValue;
+		// The float cast makes 3 of 10 give 0.3 instead of integer 0.
+		float newValue = (float)curValue / maxValue;
 		slider.value = newValue;
 	}
 
