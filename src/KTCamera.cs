@@ -15,8 +15,8 @@ public class KTCamera : MonoBehaviour
 	Vector3 angleDiff = Vector3.zero;
 	bool shouldRevert = false;
 
-	Vector3 rPosDiff = Vector3.zero;
-	Vector3 rAngleDiff = Vector3.zero;
+	Vector3 ragdollPosDiff = Vector3.zero;
+	Vector3 ragdollAngleDiff = Vector3.zero;
 
 	float minYPos;
 	float maxYPos;
@@ -143,8 +143,7 @@ public class KTCamera : MonoBehaviour
 	void CheckForRagdollMovement ()
 	{
 		if (isIndependent) {
-			Vector3 rPos = new Vector3 (ragdoll.position.x + rPosDiff.x, ragdoll.position.y + rPosDiff.y, ragdoll.position.z + rPosDiff.z);
-			Vector3 rAngle = new Vector3 (ragdoll.eulerAngles.x + rAngleDiff.x, ragdoll.eulerAngles.y + rAngleDiff.y, ragdoll.eulerAngles.z + rAngleDiff.z);
+			Vector3 rPos = new Vector3 (ragdoll.position.x + ragdollPosDiff.x, ragdoll.position.y + ragdollPosDiff.y, ragdoll.position.z + ragdollPosDiff.z);
 			myTransform.position = rPos;
 			myTransform.LookAt (ragdoll.position);
 		}
@@ -244,8 +243,8 @@ public class KTCamera : MonoBehaviour
 	public void SetupForRagdoll (Transform trg)
 	{
 		ragdoll = trg;
-		rPosDiff = new Vector3 (transform.position.x - trg.position.x, transform.position.y - trg.position.y, transform.position.z - trg.position.z);
-		rAngleDiff = new Vector3 (transform.eulerAngles.x - trg.eulerAngles.x, transform.eulerAngles.y - trg.eulerAngles.y, transform.eulerAngles.z - trg.eulerAngles.z);
+		ragdollPosDiff = new Vector3 (transform.position.x - trg.position.x, transform.position.y - trg.position.y, transform.position.z - trg.position.z);
+		ragdollAngleDiff = new Vector3 (transform.eulerAngles.x - trg.eulerAngles.x, transform.eulerAngles.y - trg.eulerAngles.y, transform.eulerAngles.z - trg.eulerAngles.z);
 		isIndependent = true;
 	}
 
