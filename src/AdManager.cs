@@ -29,7 +29,7 @@ public static class AdManager
 		else if (adState.Equals("audio_finished")) { }
 	};
 
-	static HZIncentivizedAd.AdDisplayListener listener = delegate (string adState, string adTag) 
+	static HZIncentivizedAd.AdDisplayListener incentivizedListener = delegate (string adState, string adTag) 
 	{
 		if (adState.Equals("show")) { }
 		else if (adState.Equals("hide")) { }
@@ -52,7 +52,7 @@ public static class AdManager
 		{
 			HeyzapAds.start(heyzapPublisherId, HeyzapAds.FLAG_NO_OPTIONS);
 			
-			HZIncentivizedAd.setDisplayListener(listener);
+			HZIncentivizedAd.setDisplayListener(incentivizedListener);
 			HZInterstitialAd.setDisplayListener(interstitialListener);
 			CacheInterstitial();
 			CacheRewardedVideo();
