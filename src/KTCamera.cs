@@ -16,7 +16,6 @@ public class KTCamera : MonoBehaviour
 	bool shouldRevert = false;
 
 	Vector3 ragdollPosDiff = Vector3.zero;
-	Vector3 ragdollAngleDiff = Vector3.zero;
 
 	float minYPos;
 	float maxYPos;
@@ -244,7 +243,6 @@ public class KTCamera : MonoBehaviour
 	{
 		ragdoll = trg;
 		ragdollPosDiff = new Vector3 (transform.position.x - trg.position.x, transform.position.y - trg.position.y, transform.position.z - trg.position.z);
-		ragdollAngleDiff = new Vector3 (transform.eulerAngles.x - trg.eulerAngles.x, transform.eulerAngles.y - trg.eulerAngles.y, transform.eulerAngles.z - trg.eulerAngles.z);
 		isIndependent = true;
 	}
 
